@@ -35,6 +35,9 @@ public class Player_Movement : MonoBehaviour
 
     public Transform SPprefab, FpPrefab, WpPrefab, PowerSwitch;
 
+    public GameObject WpBulletPrefab, FpBulletPrefab, SpBulletPrefab;
+    public Transform firingPoint;
+
     public bool spswitch;
 
     PlayerHP hp;
@@ -73,6 +76,7 @@ public class Player_Movement : MonoBehaviour
         Animation();
         Flipsprite();
         switchpower();
+        shoot();
         if (Input.GetKeyDown(KeyCode.LeftShift) && candash == true)
         {
             StartCoroutine(Dash());
@@ -287,6 +291,29 @@ public class Player_Movement : MonoBehaviour
             Destroy(GameObject.FindWithTag("WpSwitch"));
             Destroy(GameObject.FindWithTag("SpSwitch"));
             Destroy(GameObject.FindWithTag("FpSwitch"));
+        }
+    }
+
+    /// <summary>
+    /// Pressing X fires the selected power from firingPoint the way the player faces; the fire
+    /// slot without the fire pickup fires water, as its indicator shows.
+    /// </summary>
+    void shoot()
+    {
+        if (Input.GetKeyDown(KeyCode.X))
+        {
+            GameObject bullet = WpBulletPrefab;
+            if (UseSp == true)
+            {
+                bullet = SpBulletPrefab;
+            }
+            else if (UseFp == true && fpenabled == true)
+            {
+                bullet = FpBulletPrefab;
+            }
+            // Shots fly along their negative local right, so facing right turns them by 180.
+            float side = isFacingRight ? 180f : 0f;
+            Instantiate(bullet, firingPoint.position, Quaternion.Euler(new Vector3(0, 0, side)));
         }
     }
 
