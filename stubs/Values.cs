@@ -118,9 +118,14 @@ namespace UnityEngine
         static HashSet<KeyCode> held = new HashSet<KeyCode>(), before = new HashSet<KeyCode>();
 
         /// <summary>
-        /// The host says which keys are held from the coming frame on.
+        /// The host says which keys are held from the coming frame on; a key released since the
+        /// last frame is down again when pressed.
         /// </summary>
-        public static void Hold(params KeyCode[] keys) => held = new HashSet<KeyCode>(keys);
+        public static void Hold(params KeyCode[] keys)
+        {
+            before.IntersectWith(keys);
+            held = new HashSet<KeyCode>(keys);
+        }
 
         internal static void EndFrame() => before = new HashSet<KeyCode>(held);
 
