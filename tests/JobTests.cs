@@ -138,12 +138,13 @@ public class JobTests
         Play.Start(1);
         Play.Do("wait 5");
         var hp = Play.One<PlayerHP>();
+        Slider bar = Play.Named("Slider").GetComponent<Slider>();
+        Assert.False(bar.gameObject.activeSelf);
         hp.Hit(500);
         Assert.Equal(1500, hp.HP);
         Assert.Equal(new Vector2(5, 5), Play.Player.GetComponent<Rigidbody2D>().velocity);
         Assert.Equal(1, Play.Lines("Player: animation Player_Damage"));
         Assert.Equal(1, Play.Lines("Player: sound damage"));
-        Slider bar = Play.Named("Slider").GetComponent<Slider>();
         Assert.True(bar.gameObject.activeSelf);
         Assert.Equal(0.75f, bar.fillRect.GetComponent<Image>().color.g, 3);
         Play.Do("wait 51");
@@ -184,17 +185,22 @@ public class JobTests
     }
 
     [Fact]
-    public void ChaserHitsThenGoesHomeAndFacesThePlayer()
+    public void ChaserHitsThenStaysHomeUntilThePlayerLeavesVision()
     {
         Play.Start(1);
         Play.Put("Player", 27);
         Transform dragon = GameObject.FindWithTag("Dragon").transform;
         Play.Do("wait 80");
         Assert.Equal(1900, Play.One<PlayerHP>().HP);
-        Play.Do("wait 100");
+        Play.Do("wait 150");
         Assert.Equal(new Vector3(32, 1, 0), dragon.position);
-        Play.Put("Player", 36);
+        Play.Put("Player", 10);
         Play.Do("wait");
+        Play.Put("Player", 27);
+        Play.Do("wait 10");
+        Assert.True(dragon.position.x < 32);
+        Play.Put("Player", 36);
+        Play.Do("wait 2");
         Assert.Equal(-1, dragon.localScale.x);
     }
 
