@@ -113,7 +113,7 @@ namespace UnityEngine
             Send("LateUpdate");
             foreach (Routine r in routines.ToList())
             {
-                if (Time.now >= r.due - 1e-6 && !destroyed.Contains(r.owner.gameObject) && !r.Step())
+                if (Time.now >= r.due - 1e-6 && !r.Step())
                 {
                     routines.Remove(r);
                 }
@@ -121,8 +121,8 @@ namespace UnityEngine
             foreach (GameObject go in destroyed)
             {
                 objects.RemoveAll(o => IsIn(o, go));
+                routines.RemoveAll(r => IsIn(r.owner.gameObject, go));
             }
-            routines.RemoveAll(r => !objects.Contains(r.owner.gameObject));
             destroyed.Clear();
             Input.EndFrame();
             if (pendingScene is int next)
