@@ -39,6 +39,7 @@ public class EnemyWalk : MonoBehaviour
         jump();
         Flip();
         animations();
+        attackanim = false;
     }
 
     void OnDrawGizmosSelected()
@@ -74,7 +75,7 @@ public class EnemyWalk : MonoBehaviour
             {
                 attacktrigger = false;
             }
-            if(startattack == true && groundcheck == true)
+            if(startattack == true && groundcheck == true && !IsInvoking("Attack"))
             {
                 InvokeRepeating("Attack", 1f, 3f);
             }
@@ -94,7 +95,6 @@ public class EnemyWalk : MonoBehaviour
             nextFire = Time.time + fireRate;
             startattack = false;
         }
-        attackanim = false;
     }
 
     void Flip()

@@ -201,6 +201,8 @@ namespace UnityEngine
             MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             Engine.routines.Add(new Engine.Routine { owner = this, method = method, rate = repeatRate, due = Time.now + time });
         }
+
+        public bool IsInvoking(string methodName) => Engine.routines.Any(r => r.owner == this && r.method?.Name == methodName);
     }
 
     public class Rigidbody2D : Component

@@ -221,6 +221,16 @@ public class JobTests
         Play.Put("Player", Play.Named("Samurai").transform.position.x);
         Play.Do("wait");
         Assert.Equal(1700, Play.One<PlayerHP>().HP);
+        int shots = 0, attacking = 0;
+        for (int i = 0; i < 150; i++)
+        {
+            int before = Play.Count("SamuraiBullet(Clone)");
+            Play.Do("wait");
+            shots += Play.Count("SamuraiBullet(Clone)") > before ? 1 : 0;
+            attacking += Play.Named("Samurai").GetComponent<Animator>().GetBool("isattacking") ? 1 : 0;
+        }
+        Assert.Equal(1, shots);
+        Assert.Equal(1, attacking);
     }
 
     [Fact]
