@@ -132,9 +132,7 @@ public class Player_Movement : MonoBehaviour
             UseSp = false;
             fpenabled = true;
             life.Play();
-            // Removes the first object found with the tag, which may not be the one touched if
-            // several exist.
-            Destroy(GameObject.FindWithTag("FirePower"));
+            Destroy(obiectatins.gameObject);
         }
         if (obiectatins.gameObject.tag == "StonePower")
         {
@@ -142,14 +140,14 @@ public class Player_Movement : MonoBehaviour
             UseWp = false;
             UseFp = false;
             life.Play();
-            Destroy(GameObject.FindWithTag("StonePower"));
+            Destroy(obiectatins.gameObject);
             spenabled = true;
         }
         if (obiectatins.gameObject.tag == "Health")
         {
             hp.HPup(400);
             life.Play();
-            Destroy(GameObject.FindWithTag("Health"));
+            Destroy(obiectatins.gameObject);
 
         }
         if (obiectatins.gameObject.tag == "Spikes")

@@ -96,13 +96,14 @@ public class JobTests
     public void PickupsPowerUpAndHealWhileSpikesHurt()
     {
         Play.Start(1);
+        Object.Instantiate(GameObject.FindWithTag("Health"), new Vector3(13, 0.25f, 0), Quaternion.identity);
         Play.Do("right 30");
         var hp = Play.One<PlayerHP>();
         Assert.Equal(1800, hp.HP);
         Play.Do("space+right 12", "right 130");
         Assert.Equal(2000, hp.HP);
         Assert.True(Player_Movement.fpenabled && Player_Movement.spenabled && Play.Player.UseSp);
-        Assert.Equal(3, Play.Lines("Player: sound life"));
+        Assert.Equal(4, Play.Lines("Player: sound life"));
         Assert.Null(GameObject.FindWithTag("Health") ?? GameObject.FindWithTag("FirePower") ?? GameObject.FindWithTag("StonePower"));
     }
 
