@@ -22,6 +22,10 @@ public class MenuButtons : MonoBehaviour
 
     public void Play()
     {
+        // A new game starts with full health and no powers picked up.
+        Player_Movement.currhp = 2000f;
+        Player_Movement.fpenabled = false;
+        Player_Movement.spenabled = false;
         SceneManager.LoadScene(1);
     }
 

@@ -168,6 +168,12 @@ public class JobTests
         Play.Put("Player", -4);
         Play.Do("left 20");
         Assert.Equal("Level1", Play.Scene);
+        Play.Put("Player", 19);
+        Play.Do("wait 5");
+        Play.One<PlayerHP>().Hit(2000);
+        Play.Do("wait", "click MainMenu", "click Play", "wait");
+        Assert.Equal(2000, Play.One<PlayerHP>().HP);
+        Assert.False(Player_Movement.fpenabled);
     }
 
     [Fact]
