@@ -80,9 +80,8 @@ public class BossShoot : MonoBehaviour
         if (Time.time > nextfire && grounded == true)
         {
             anim.Play("BossAttack1");
-            // choosefirepoint 1–3 fires both points; the third pass raises it to 4, so the
-            // single-shot block below also runs that frame. Values 4–7 fire only point 2 and 8
-            // wraps to 1.
+            // choosefirepoint 1–3 fires both points; values 4–7 fire only point 2 and 8 wraps to
+            // 1.
             if (choosefirepoint < 4)
             {
                 Instantiate(bulletPrefab, FiringPoint1.position, Quaternion.Euler(new Vector3(0, 0, 0)));
@@ -90,7 +89,7 @@ public class BossShoot : MonoBehaviour
                 choosefirepoint++;
                 fire.Play();
             }
-            if (choosefirepoint >= 4)
+            else if (choosefirepoint >= 4)
             {
                 Instantiate(bulletPrefab, FiringPoint2.position, Quaternion.Euler(new Vector3(0, 0, 0)));
                 choosefirepoint++;

@@ -62,13 +62,13 @@ public class RuleTests
             }
             return frames;
         }
-        var volleys = new int[7];
+        var volleys = new int[8];
         for (int i = 0; i < volleys.Length; i++)
         {
             FramesToVolley();
             volleys[i] = Play.Count("BossBullet(Clone)");
         }
-        Assert.Equal(new[] { 2, 2, 3, 1, 1, 1, 2 }, volleys);
+        Assert.Equal(new[] { 2, 2, 2, 1, 1, 1, 1, 2 }, volleys);
         var boss = GameObject.FindWithTag("Boss").GetComponent<EnemyHP>();
         boss.Hit(50001);
         Play.Do("wait");
