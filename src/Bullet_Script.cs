@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Earth projectile: moves along negative local right and is removed past maxDistance from its
+/// Water projectile: moves along negative local right and is removed past maxDistance from its
 /// start or on any trigger contact.
 /// </summary>
 public class Bullet_Script : MonoBehaviour

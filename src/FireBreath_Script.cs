@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Fire projectile with double the Earth range but 250 damage per hit.
+/// Fire projectile with double the water shot's range but 250 damage per hit.
 /// </summary>
 public class FireBreath_Script : MonoBehaviour
 {
