@@ -194,7 +194,7 @@ namespace UnityEngine
                 {
                     v.y = 0;
                 }
-                rb.transform.position += (Vector3)(v * dt);
+                rb.transform.position += v * dt;
                 Collider2D own = rb.GetComponent<Collider2D>();
                 foreach (Collider2D wall in colliders.Where(c => own != null && !own.isTrigger && !c.isTrigger && c.GetComponent<Rigidbody2D>() == null))
                 {
